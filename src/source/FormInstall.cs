@@ -266,7 +266,7 @@ namespace WindowsFormsApplication1
 				return true;
 			}
 
-			string Fname = inFolder.Substring(inFolder.LastIndexOf("\\") + 1);
+			string Fname = Path.GetFileName(inFolder);
 			for (int i = 0; i < ExList.Count; i++)
 			{
 				string ex_fname = (string)ExList[i];			//除外フォルダ名
@@ -959,11 +959,11 @@ namespace WindowsFormsApplication1
 			string strFileName2 = "";
 
 			strRoot = ClsDB.GetSysavelRootOld();
-			strPath = strRoot + "\\SysavelHSR4\\" + KyokaCD;
+			strPath = strRoot + "\\KeirinkanHSR4\\" + KyokaCD;
 			strFileName = strPath + "\\Repository.sdf";
 
 			strRoot2 = ClsDB.GetSysavelRoot();
-			strPath2 = strRoot2 + "\\SysavelHSR4\\" + KyokaCD;
+			strPath2 = strRoot2 + "\\KeirinkanHSR4\\" + KyokaCD;
 			strFileName2 = strPath2 + "\\Repository.sdf";
 
 			if (System.IO.File.Exists(strFileName))	// 旧フォルダにRepository.sdfがあるかどうかを調べる

@@ -22,8 +22,8 @@ namespace WindowsFormsApplication1
         {
 
             string strExcept = "";
-            string strKyokaPath = textBoxData.Text + "\\SysavelDB\\SysavelHSR4\\" + strKyoka;
-            string strOldData = ClsDB.GetSysavelRootOld() + "\\SysavelHSR4\\" + strKyoka;
+            string strKyokaPath = textBoxData.Text + "\\KeirinkanDB\\SysavelHSR4\\" + strKyoka;
+            string strOldData = ClsDB.GetSysavelRootOld() + "\\KeirinkanHSR4\\" + strKyoka;
 
             ArrayList fileList = new ArrayList(); //それ以外のフォルダ
             if (!Directory.Exists(strOldData))
@@ -54,7 +54,7 @@ namespace WindowsFormsApplication1
             string NewPath;
             string OldPath;
 
-            string RokkiPath = textBoxMyPrint.Text + "\\SysavelDB\\"+ User_ID + "\\" + strKyoka;
+            string RokkiPath = textBoxMyPrint.Text + "\\KeirinkanDB\\"+ User_ID + "\\" + strKyoka;
             if (!Directory.Exists(RokkiPath))
             {
                 Directory.CreateDirectory(RokkiPath);
@@ -126,7 +126,7 @@ namespace WindowsFormsApplication1
             //-----------------------------------------------------
             //　公開用データフォルダの作成
             //-----------------------------------------------------
-            string HKGKeyjpun = ClsDB.GetSysavelRoot() + "\\SysavelHSR4\\" + strKyoka;
+            string HKGKeyjpun = ClsDB.GetSysavelRoot() + "\\KeirinkanHSR4\\" + strKyoka;
             //---------------------------
             // それ以外のフォルダ
             //---------------------------
@@ -491,6 +491,13 @@ namespace WindowsFormsApplication1
         {
             string strPath4, PInstPath, PInstPath1;
             FileAttributes att;
+
+            //旧バージョンのデータ取込み
+            if (IsExsistOldMydata())
+            {
+                OldMydataCopy();
+            }
+
             strPath4 = RootPath + "\\SysavelHSR4\\" + KyokaID + "\\SDF\\ALL";
             PInstPath = strPath4 + "\\Repository.sdf";
             PInstPath1 = SysRoot + "\\TEMP\\Repository.sdf";
@@ -513,11 +520,16 @@ namespace WindowsFormsApplication1
                 return;
             }
 
+            //データの保存先
+            ClsDB.SetPathName(KyokaID, "question", textBoxData.Text + @"\KeirinkanDB\SysavelHSR4\" + KyokaID + "\\" + KyokaID + "_問題");
+            ClsDB.SetPathName(KyokaID, "image", textBoxGazou.Text);
+
             DataTable dtbl = ClsDB.GetMondaiTableAll();
 
             if (dtbl != null)
             {
                 CheckMondaiKousin(KyokaID, dtbl);
+                MondaiAddKousinCheck(KyokaID, dtbl);
 
                 DataTable dtbl1 = ClsDB.GetMondaiTableKosin(2);
                 MondaiAddKousin(KyokaID, dtbl1, 2);
@@ -526,7 +538,12 @@ namespace WindowsFormsApplication1
                 MondaiAddKousin(KyokaID, dtbl2, 1);
             }
 
+            //教科DB一掃後のデータロード
+            string strConnKyoka = ClsDB.GetConnectStringKyoka(KyokaID);
+            ClsDB.DeleteTeikyoMyDB(strConnKyoka, 0);
+            DBMargeALL(ClsDB.GetConnectStringTemp(), strConnKyoka);
 
+            toolStripStatusLabel1.Text = "インストールが完了しました。";
         }
 
         //===============================================
@@ -746,7 +763,7 @@ namespace WindowsFormsApplication1
         private void ZipCopyAFile(string strFilezip, string strBaseFolder)
         {
             string strTba = textBoxData.Text;
-            string strPath11 = strTba + "\\SysavelDB\\SysavelHSR4\\" + KyokaID;
+            string strPath11 = strTba + "\\KeirinkanDB\\SysavelHSR4\\" + KyokaID;
 
             string strPath12 = strPath11 + "\\" + KyokaID + "_問題";
 

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using Ionic.Zip;
@@ -10,4 +11,22 @@ internal class LookupTables
     internal static Dictionary<string, int> NameToId;
     internal static Dictionary<string, int> NameToFlag;
     internal static Dictionary<string, int> NameToLevel;
+}
+
+namespace WindowsFormsApplication1
+{
+    static class Program
+    {
+        /// <summary>
+        /// アプリケーションのメイン エントリ ポイントです。
+        /// </summary>
+        [STAThread]
+        static void Main()
+        {
+            Application.EnableVisualStyles();
+            Application.SetCompatibleTextRenderingDefault(false);
+            SplashForm.ShowSplash();
+            Application.Run(new FormInstall());
+        }
+    }
 }

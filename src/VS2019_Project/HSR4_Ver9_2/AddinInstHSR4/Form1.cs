@@ -14,6 +14,137 @@ namespace WindowsFormsApplication1
 {
     public partial class FormInstall : Form
     {
+        private string KyokaID = "";                  //教科コード
+        private string SysRoot = "";                  //Configure.sdf、TEMP、教科DBの場所
+        private string RootPath = "";                 //インストールデータ（<ドライブ>:\SysavelDB_Install\）
+        private string CdPath = "";
+        private string WordVer = "";
+        private string InstWordVer = "";
+        private string strOfficeBit = "";
+        private bool IsSetting = false;
+        private Dictionary<string, string> UsersDic = new Dictionary<string, string>();
+        private ClsDB.DbSettings SetEnv = new ClsDB.DbSettings();
+        private int FileCount = 0;
+        private int AllFileCount = 0;
+        private string strMess = "";
+        private int Folder_cnt = 0;
+        private int All_Folder_cnt = 0;
+        private bool bolInstErr_F = false;
+        private bool IsAboat = false;
+        private List<string> KyokaList = new List<string>();
+        private Dictionary<string, string> WordFolders = new Dictionary<string, string>();
+
+        /// <summary>
+        /// comboBoxUserIDで選択したユーザー
+        /// </summary>
+        private string User_ID
+        {
+            get { return comboBoxUserID.Text; }
+        }
+
+        public FormInstall()
+        {
+            InitializeComponent();
+        }
+
+        private void FormInstall_Load(object sender, EventArgs e)
+        {
+            SysRoot = ClsDB.GetSysavelRoot() + "\\KeirinkanHSR4";
+
+            if (GetAddinReg() == "000")
+            {
+                MessageBox.Show("Wordアドインがインストールされていません。\n先にWordアドインをインストールしてください！");
+                IsAboat = true;
+                return;
+            }
+
+            KyokaID = ClsDB.GetKyokaID();
+
+            //ユーザー一覧（ID|名前）
+            string usersFile = SysRoot + "\\Users.txt";
+            if (File.Exists(usersFile))
+            {
+                foreach (string line in File.ReadAllLines(usersFile, System.Text.Encoding.GetEncoding("shift_jis")))
+                {
+                    string[] aUser = line.Split('|');
+                    if (aUser.Length > 1 && !UsersDic.ContainsKey(aUser[0]))
+                    {
+                        UsersDic.Add(aUser[0], aUser[1]);
+                        comboBoxUserID.Items.Add(aUser[0]);
+                    }
+                }
+            }
+
+            //ドライブ
+            foreach (string drive in Environment.GetLogicalDrives())
+            {
+                comboBoxDrive.Items.Add(drive.TrimEnd('\\'));
+            }
+            string strDrive = ClsDB.GetDrive();
+            if (strDrive != null)
+            {
+                comboBoxDrive.Text = strDrive;
+            }
+
+            IsSetting = true;
+            if (comboBoxUserID.Items.Count > 0)
+            {
+                comboBoxUserID.SelectedIndex = 0;
+            }
+        }
+
+        /// <summary>
+        /// 問題データ解凍（Zipファイルと同名のフォルダにすべて解凍）
+        /// </summary>
+        /// <param name="zipPath"></param>
+        private void ZipDataFileAll(string zipPath)
+        {
+            string newPath = zipPath.Substring(0, zipPath.Length - ".zip".Length);
+            try
+            {
+                using (ZipFile zip = new ZipFile(zipPath, System.Text.Encoding.GetEncoding("shift_jis")))
+                {
+                    zip.Password = "<ZIP_PASSWORD>";
+                    zip.ExtractProgress += new EventHandler<ExtractProgressEventArgs>(zip_ExtractProgress3);
+                    zip.ExtractAll(newPath, ExtractExistingFileAction.OverwriteSilently);
+                }
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message);
+                LogWrite("提供問題データの解凍に失敗しました。");
+                bolInstErr_F = true;
+            }
+        }
+
+        /// <summary>
+        /// 問題データ解凍（問題IDのファイルのみ）
+        /// </summary>
+        /// <param name="zipPath"></param>
+        /// <param name="strID"></param>
+        private void ZipDataFile(string zipPath, string strID)
+        {
+            string newPath = zipPath.Substring(0, zipPath.Length - ".zip".Length);
+            try
+            {
+                using (ZipFile zip = new ZipFile(zipPath, System.Text.Encoding.GetEncoding("shift_jis")))
+                {
+                    zip.Password = "<ZIP_PASSWORD>";
+                    zip.ExtractProgress += new EventHandler<ExtractProgressEventArgs>(zip_ExtractProgress3);
+                    foreach (ZipEntry entry in zip.Entries.Where(x => x.FileName.StartsWith(strID + "-")).ToList())
+                    {
+                        entry.Extract(newPath, ExtractExistingFileAction.OverwriteSilently);
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message);
+                LogWrite("提供問題データの解凍に失敗しました。");
+                bolInstErr_F = true;
+            }
+        }
+
         /// <summary>
         /// 旧教科用マイデータのコピー
         /// </summary>
@@ -30,7 +161,7 @@ namespace WindowsFormsApplication1
                 string title = dsKyoka.Rows[i]["title"].ToString();
                 string kyokaPath = SysRoot + "\\" + code;
                 string keRoot = ClsDB.GetSysavelRootOld();
-                string kyokaPath2 = keRoot + "\\SysavelHSR4\\" + code;
+                string kyokaPath2 = keRoot + "\\KeirinkanHSR4\\" + code;
                 string kConn = kyokaPath2 + @"\Repository.sdf";
 
                 if (File.Exists(kConn))
@@ -174,13 +305,13 @@ namespace WindowsFormsApplication1
             //-------------------------------------
             ArrayList list1 = new ArrayList();
             string newFPath = kyokaPath2 + @"\names";
-            string oldPath = ClsDB.GetSysavelRootOld() + "\\SysavelHSR4\\" + kyokaid + @"\names";
+            string oldPath = ClsDB.GetSysavelRootOld() + "\\KeirinkanHSR4\\" + kyokaid + @"\names";
             list1.Clear();
             FileCount = 0;
             CopyDirectoryEX(oldPath, newFPath, true, list1);
 
             newFPath = kyokaPath2 + @"\templates";
-            oldPath = ClsDB.GetSysavelRootOld() + "\\SysavelHSR4\\" + kyokaid + @"\templates";
+            oldPath = ClsDB.GetSysavelRootOld() + "\\KeirinkanHSR4\\" + kyokaid + @"\templates";
             list1.Clear();
             FileCount = 0;
             CopyDirectoryEX(oldPath, newFPath, true, list1);
@@ -189,7 +320,7 @@ namespace WindowsFormsApplication1
             //print_directory.xml copy
             //-------------------------------------
             newFPath = kyokaPath2 + @"\print_directory.xml";
-            oldPath = ClsDB.GetSysavelRootOld() + "\\SysavelHSR4\\" + kyokaid + @"\print_directory.xml";
+            oldPath = ClsDB.GetSysavelRootOld() + "\\KeirinkanHSR4\\" + kyokaid + @"\print_directory.xml";
             System.IO.File.Copy(oldPath, newFPath, true);
 
 
@@ -204,7 +335,7 @@ namespace WindowsFormsApplication1
             DataTable pdtbl7 = ClsDB.GetMondaiMydata(oldConn, 0);
             newTekyoDataPath = textBoxData.Text + @"\KeirinkanDB\SysavelHSR4\" + kyokaid + "\\" + kyokaid + "_問題";
             string kyokaPath21 = ClsDB.GetSysavelRootOld();
-            string oldPath1 = kyokaPath21 + "\\SysavelHSR4\\" + kyokaid;
+            string oldPath1 = kyokaPath21 + "\\KeirinkanHSR4\\" + kyokaid;
 
             CopyTemplateName(kyokaid, oldPath1, oldConn, newConn1, 1); //templates
             CopyTemplateName(kyokaid, oldPath1, oldConn, newConn1, 2); //names
