@@ -15,7 +15,7 @@ MEDIA=$TRY/E:/SysavelDB_Install/SysavelHSR4/$KYOKA
 D1="'2024-04-01 00:00:00'"
 
 rm -rf "$ROOT" "$OLD" "$TRY"
-mkdir -p "$ROOT/TEMP" "$MEDIA/SDF/ALL" "$TRY/myprint"
+mkdir -p "$ROOT/TEMP" "$MEDIA/SDF/ALL"
 
 sjis() { iconv -f UTF-8 -t SHIFT_JIS > "$1"; }
 
@@ -26,7 +26,7 @@ INSERT INTO repositories (code, title, installed) VALUES ('$KYOKA', '数学', 0)
 printf 'user01|山田太郎\r\nuser02|佐藤花子\r\n' | sjis "$ROOT/Users.txt"
 for u in user01:山田太郎 user02:佐藤花子; do
   printf 'UserID＝%s\r\nUserName＝%s\r\nUserPath＝%s\r\nNetworkPath＝\r\nLocalPath＝%s\r\nCurrentKyoka＝%s\r\n' \
-    "${u%%:*}" "${u#*:}" "$TRY/myprint" "$TRY" "$KYOKA" | sjis "$ROOT/${u%%:*}.txt"
+    "${u%%:*}" "${u#*:}" "$TRY/myprint/${u%%:*}" "$TRY" "$KYOKA" | sjis "$ROOT/${u%%:*}.txt"
 done
 if [ "${2:-}" != old ]; then
   mkdir -p "$ROOT/$KYOKA"

@@ -84,7 +84,7 @@ namespace WindowsFormsApplication1
             // 問題MyData
             //
             NewPath = RokkiPath + "\\" + strKyoka + "_問題\\MyData";
-            OldPath = OldQFolder+"\\Mydata";
+            OldPath = OldQFolder+"\\MyData";
             fileList.Clear();
             FileCount = 0;
             this.CopyDirectoryEX(OldPath, NewPath, true, fileList);

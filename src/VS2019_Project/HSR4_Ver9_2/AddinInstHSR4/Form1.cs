@@ -99,26 +99,11 @@ namespace WindowsFormsApplication1
         /// <param name="zipPath"></param>
         private void ZipDataFileAll(string zipPath)
         {
-            string newPath = zipPath.Substring(0, zipPath.Length - ".zip".Length);
-            try
-            {
-                using (ZipFile zip = new ZipFile(zipPath, System.Text.Encoding.GetEncoding("shift_jis")))
-                {
-                    zip.Password = "<ZIP_PASSWORD>";
-                    zip.ExtractProgress += new EventHandler<ExtractProgressEventArgs>(zip_ExtractProgress3);
-                    zip.ExtractAll(newPath, ExtractExistingFileAction.OverwriteSilently);
-                }
-            }
-            catch (Exception ex)
-            {
-                MessageBox.Show(ex.Message);
-                LogWrite("提供問題データの解凍に失敗しました。");
-                bolInstErr_F = true;
-            }
+            ZipDataFile(zipPath, null);
         }
 
         /// <summary>
-        /// 問題データ解凍（問題IDのファイルのみ）
+        /// 問題データ解凍（問題IDのファイルのみ、strID が null ならすべて）
         /// </summary>
         /// <param name="zipPath"></param>
         /// <param name="strID"></param>
@@ -131,7 +116,7 @@ namespace WindowsFormsApplication1
                 {
                     zip.Password = "<ZIP_PASSWORD>";
                     zip.ExtractProgress += new EventHandler<ExtractProgressEventArgs>(zip_ExtractProgress3);
-                    foreach (ZipEntry entry in zip.Entries.Where(x => x.FileName.StartsWith(strID + "-")).ToList())
+                    foreach (ZipEntry entry in zip.Entries.Where(x => strID == null || x.FileName.StartsWith(strID + "-")).ToList())
                     {
                         entry.Extract(newPath, ExtractExistingFileAction.OverwriteSilently);
                     }
