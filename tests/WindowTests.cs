@@ -1,6 +1,9 @@
 using System;
+using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using Microsoft.Win32;
 using WindowsFormsApplication1;
@@ -107,6 +110,72 @@ namespace AddinInstHSR4.Tests
             });
             Assert.Equal(Host.Try + "\\SysavelHSR4\\鈴木一郎", moved);
             Assert.Equal("/tmp/other", kept);
+        }
+
+        [Fact]
+        public void BrowseTakesTheChosenFolderButMyPrintRefusesAnotherMyPrint()
+        {
+            string chosen = Host.Try + "/chosen", other = Host.Try + "/other";
+            Directory.CreateDirectory(chosen);
+            Directory.CreateDirectory(other + "/マイプリント");
+            string[] fields = null;
+            string refused = null;
+            var messages = Host.Run(form =>
+            {
+                Browse(form, "buttonData", chosen);
+                Browse(form, "buttonGazou", chosen);
+                Browse(form, "button2", chosen);
+                fields = new[] { form.Get<TextBox>("textBoxData").Text, form.Get<TextBox>("textBoxGazou").Text, form.Get<TextBox>("textBoxMyPrint").Text };
+                Browse(form, "button2", other);
+                refused = form.Get<TextBox>("textBoxMyPrint").Text;
+            });
+            Assert.Equal(new[] { chosen, chosen, chosen }, fields);
+            Assert.Equal(chosen, refused);
+            Assert.Equal(new[] { "既に別の教科の「マイプリント」フォルダが存在します。\n別のフォルダを指定してください！" }, messages);
+        }
+
+        /// <summary>
+        /// ボタンで開いたフォルダの参照ダイアログで folder を選んで OK を押す
+        /// </summary>
+        private static void Browse(FormInstall form, string button, string folder)
+        {
+            System.Windows.Forms.Timer answer = new System.Windows.Forms.Timer { Interval = 100 };
+            answer.Tick += (s, e) =>
+            {
+                Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "DialogForm");
+                if (dialog != null)
+                {
+                    answer.Stop();
+                    form.Get<FolderBrowserDialog>("folderBrowserDialog1").SelectedPath = folder;
+                    dialog.DialogResult = DialogResult.OK;
+                }
+            };
+            answer.Start();
+            form.Get<Button>(button).PerformClick();
+            answer.Dispose();
+        }
+
+        [Fact]
+        public void FontHelpHandsFontInstallChmToTheHelpViewer()
+        {
+            string viewer = Host.Try + "/viewer.sh", record = Host.Try + "/viewer.txt";
+            File.WriteAllText(viewer, "#!/bin/sh\necho \"$1\" > " + record + ".tmp && mv " + record + ".tmp " + record + "\n");
+            Process.Start("chmod", "+x " + viewer).WaitForExit();
+            Environment.SetEnvironmentVariable("MONO_HELP_VIEWER", viewer);
+            try
+            {
+                Host.Run(form => form.Get<Button>("buttonFontInst").PerformClick());
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("MONO_HELP_VIEWER", null);
+            }
+            for (int i = 0; i < 50 && !File.Exists(record); i++)
+            {
+                Thread.Sleep(100);
+            }
+            string programFiles = Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles);
+            Assert.Equal(programFiles + "//株式会社 新興出版社啓林館/SysavelDBSetupHS/FontInstall.chm", File.ReadAllText(record).Trim());
         }
     }
 }

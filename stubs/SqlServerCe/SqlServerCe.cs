@@ -39,6 +39,19 @@ namespace System.Data.SqlServerCe
             }
             return value;
         }
+
+        // 現在のカルチャの一般の日時形式（DateTime.ToString() の "G"）の文字列は、SQL Server Compact と同じく
+        // 日時として受け取る（文字列のまま SQLite に入ると、Mono.Data.Sqlite は datetime 列として読めない）
+        internal static object ToDateTime(object value)
+        {
+            DateTime date;
+            string text = value as string;
+            if (text != null && DateTime.TryParseExact(text, "G", Globalization.CultureInfo.CurrentCulture, Globalization.DateTimeStyles.None, out date))
+            {
+                return date;
+            }
+            return value;
+        }
     }
 
     public class SqlCeConnection : IDisposable
@@ -106,7 +119,7 @@ namespace System.Data.SqlServerCe
 
         public SqlCeParameter(string parameterName, object value)
         {
-            Inner = new SqliteParameter(parameterName, value);
+            Inner = new SqliteParameter(parameterName, SqlCeException.ToDateTime(value));
         }
     }
 
