@@ -11,13 +11,12 @@ namespace AddinInstHSR4.Tests
     /// </summary>
     public class ClsDBTests
     {
-        private const string KyokaDB = Host.SysRoot + "/Sugaku/Repository.sdf";
         private const string TempDB = Host.SysRoot + "/TEMP/Repository.sdf";
 
         public ClsDBTests()
         {
             Host.Sample();
-            File.Copy(Host.Medium + "/SDF/ALL/Repository.sdf", KyokaDB, true);
+            File.Copy(Host.Medium + "/SDF/ALL/Repository.sdf", Host.KyokaDB, true);
         }
 
         [Fact]
@@ -40,8 +39,8 @@ namespace AddinInstHSR4.Tests
         {
             Assert.Equal("1001", ClsDB.GetNamesID("Sugaku"));
             Assert.Equal("1001", ClsDB.GetTemplatesID("Sugaku"));
-            Host.Execute(KyokaDB, "INSERT INTO names VALUES (1001, '標準', '{root}\\names\\standard.docx', 1, NULL, NULL)");
-            Host.Execute(KyokaDB, "INSERT INTO Templates VALUES (1001, '標準', '{root}\\templates\\standard.dotx', 1, NULL, NULL)");
+            Host.Execute(Host.KyokaDB, "INSERT INTO names VALUES (1001, '標準', '{root}\\names\\standard.docx', 1, NULL, NULL)");
+            Host.Execute(Host.KyokaDB, "INSERT INTO Templates VALUES (1001, '標準', '{root}\\templates\\standard.dotx', 1, NULL, NULL)");
             Assert.Equal("1002", ClsDB.GetNamesID("Sugaku"));
             Assert.Equal(ClsDB.GetSysavelRoot() + "\\names\\standard.docx", ClsDB.GetNamesPath("Sugaku", "1001"));
             Assert.Equal(ClsDB.GetSysavelRoot() + "\\templates\\standard.dotx", ClsDB.GetQTemplatePath("Sugaku", "標準"));
@@ -58,7 +57,7 @@ namespace AddinInstHSR4.Tests
         {
             Assert.Equal("110003", ClsDB.GetMondaiID("Sugaku"));
             Assert.Equal("10001", ClsDB.GetPrintID("Sugaku"));
-            Host.Execute(KyokaDB, "INSERT INTO prints VALUES (10001, 'プリント1', '10001.docx', '', NULL, NULL)");
+            Host.Execute(Host.KyokaDB, "INSERT INTO prints VALUES (10001, 'プリント1', '10001.docx', '', NULL, NULL)");
             Assert.Equal(0, ClsDB.WritePrintList("Sugaku", "10001", "101001", 1));
             Assert.True(ClsDB.IsQuestionUsedInPrints("Sugaku", "101001"));
             Assert.False(ClsDB.IsQuestionUsedInPrints("Sugaku", "101002"));
@@ -72,7 +71,7 @@ namespace AddinInstHSR4.Tests
         [Fact]
         public void GridRowIsRebuiltFromTempAndReadBack()
         {
-            File.Copy(KyokaDB, TempDB, true);
+            File.Copy(Host.KyokaDB, TempDB, true);
             Host.Execute(TempDB, "UPDATE questions SET title = '二次関数1改', modified = '2025-04-01 09:30:00' WHERE id = 101001");
             Host.Execute(TempDB, "UPDATE property_values SET value = '2' WHERE question_id = 101001");
 
@@ -85,7 +84,7 @@ namespace AddinInstHSR4.Tests
             Assert.True(ClsDB.IsKomokuExistGridtbl("Sugaku", "K1006"));
             Assert.False(ClsDB.IsKomokuExistGridtbl("Sugaku", "K9999"));
             Assert.Equal(0, ClsDB.UppdateGridTbl("Sugaku", "101001"));
-            Assert.Equal(4, Host.Column(KyokaDB, "SELECT id FROM GridTbl").Count);
+            Assert.Equal(4, Host.Column(Host.KyokaDB, "SELECT id FROM GridTbl").Count);
         }
 
         [Fact]
@@ -102,16 +101,16 @@ namespace AddinInstHSR4.Tests
         [Fact]
         public void JyufukuDeleteMovesPrintListToTheNewIds()
         {
-            Host.Execute(KyokaDB, "INSERT INTO questions (id, title) VALUES (119001, '保健1'); INSERT INTO GridTbl (id, title, K1006) VALUES (119001, '保健1', 'CPAD');"
+            Host.Execute(Host.KyokaDB, "INSERT INTO questions (id, title) VALUES (119001, '保健1'); INSERT INTO GridTbl (id, title, K1006) VALUES (119001, '保健1', 'CPAD');"
                 + "INSERT INTO property_values VALUES (9001, 119001, 1006, 'CPAD'); INSERT INTO print_list (print_id, question_id, sort) VALUES (10001, 119001, 1);");
             Assert.True(ClsDB.IsBadData("Sugaku", "CPAD", 119000, 119224));
             Assert.False(ClsDB.IsBadData("Sugaku", "CPMg", 119000, 119224));
 
             ClsDB.SetJyufukuDelete("Sugaku", "CPAD");
             Assert.False(ClsDB.IsBadData("Sugaku", "CPAD", 119000, 119224));
-            Assert.Empty(Host.Column(KyokaDB, "SELECT id FROM questions WHERE id = 119001"));
-            Assert.Empty(Host.Column(KyokaDB, "SELECT id FROM property_values WHERE question_id = 119001"));
-            Assert.Equal(new[] { "149002" }, Host.Column(KyokaDB, "SELECT question_id FROM print_list"));
+            Assert.Empty(Host.Column(Host.KyokaDB, "SELECT id FROM questions WHERE id = 119001"));
+            Assert.Empty(Host.Column(Host.KyokaDB, "SELECT id FROM property_values WHERE question_id = 119001"));
+            Assert.Equal(new[] { "149002" }, Host.Column(Host.KyokaDB, "SELECT question_id FROM print_list"));
         }
 
         [Fact]
@@ -131,7 +130,7 @@ namespace AddinInstHSR4.Tests
             ClsDB.CopyCPMg19000(Host.Data, Host.Try + "/M/", "Sugaku");
             foreach (string sql in new[] { "SELECT id FROM questions", "SELECT question_id FROM property_values", "SELECT id FROM GridTbl" })
             {
-                Assert.Equal(new[] { "119001" }, Host.Column(KyokaDB, sql + " WHERE id > 119000"));
+                Assert.Equal(new[] { "119001" }, Host.Column(Host.KyokaDB, sql + " WHERE id > 119000"));
             }
             Assert.Equal("Word 119001-1", File.ReadAllText(Host.Questions + "/19000/119001-1.docx"));
         }

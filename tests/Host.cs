@@ -23,6 +23,7 @@ namespace AddinInstHSR4.Tests
     {
         internal const string Try = "/tmp/addininst-test";
         internal const string SysRoot = "/usr/share/SysavelDB/KeirinkanHSR4";
+        internal const string KyokaDB = SysRoot + "/Sugaku/Repository.sdf";
         internal const string Medium = Try + "/E:/SysavelDB_Install/SysavelHSR4/Sugaku";
         internal const string Data = Try + "/data/KeirinkanDB/SysavelHSR4/Sugaku";
         internal const string Questions = Data + "/Sugaku_問題";

@@ -7,8 +7,6 @@ namespace AddinInstHSR4.Tests
 {
     public class InstallTests
     {
-        private const string KyokaDB = Host.SysRoot + "/Sugaku/Repository.sdf";
-
         [Fact]
         public void FirstInstallCopiesWordFilesAndRows()
         {
@@ -26,9 +24,9 @@ namespace AddinInstHSR4.Tests
                 Assert.True(File.Exists(Host.Questions + "/" + f), f);
             }
             Assert.Equal("Word 101001-2", File.ReadAllText(Host.Questions + "/1000/101001-2.docx").Trim());
-            Assert.Equal(new[] { "101001", "101002", "110001", "110002" }, Host.Column(KyokaDB, "SELECT id FROM questions ORDER BY id"));
-            Assert.Equal(4, Host.Column(KyokaDB, "SELECT id FROM property_values").Count);
-            Assert.Equal(4, Host.Column(KyokaDB, "SELECT id FROM GridTbl").Count);
+            Assert.Equal(new[] { "101001", "101002", "110001", "110002" }, Host.Column(Host.KyokaDB, "SELECT id FROM questions ORDER BY id"));
+            Assert.Equal(4, Host.Column(Host.KyokaDB, "SELECT id FROM property_values").Count);
+            Assert.Equal(4, Host.Column(Host.KyokaDB, "SELECT id FROM GridTbl").Count);
             Assert.Equal(Host.Try + "/data" + @"\KeirinkanDB\SysavelHSR4\Sugaku\Sugaku_問題", ClsDB.GetPathName("Sugaku", "question"));
         }
 
@@ -49,7 +47,7 @@ namespace AddinInstHSR4.Tests
             File.WriteAllText(newer, "手元の変更");
             Host.Run(Host.Install);
             Assert.Equal("手元の変更", File.ReadAllText(newer));
-            Assert.Equal(4, Host.Column(KyokaDB, "SELECT id FROM questions").Count);
+            Assert.Equal(4, Host.Column(Host.KyokaDB, "SELECT id FROM questions").Count);
         }
 
         [Fact]
@@ -61,8 +59,8 @@ namespace AddinInstHSR4.Tests
             string userDB = Host.SysRoot + "/Sugaku/user01/Repository.sdf";
             Assert.Equal(new[] { "200001" }, Host.Column(userDB, "SELECT id FROM questions"));
             Assert.Equal(new[] { "200001" }, Host.Column(userDB, "SELECT id FROM prints"));
-            Assert.Equal(new[] { "101001", "101002", "110001", "110002" }, Host.Column(KyokaDB, "SELECT id FROM questions ORDER BY id"));
-            Assert.Equal(new[] { "1", "2" }, Host.Column(KyokaDB, "SELECT keyid FROM series WHERE instal = 1 ORDER BY keyid"));
+            Assert.Equal(new[] { "101001", "101002", "110001", "110002" }, Host.Column(Host.KyokaDB, "SELECT id FROM questions ORDER BY id"));
+            Assert.Equal(new[] { "1", "2" }, Host.Column(Host.KyokaDB, "SELECT keyid FROM series WHERE instal = 1 ORDER BY keyid"));
             Assert.Equal(new[] { "1" }, Host.Column(Host.SysRoot + "/Configure.sdf", "SELECT installed FROM repositories WHERE code = 'Sugaku'"));
             Assert.True(File.Exists(Host.Data + "/names/standard.docx"));
             Assert.True(File.Exists(Host.SysRoot + "/Sugaku/print_directory.xml"));
@@ -81,7 +79,7 @@ namespace AddinInstHSR4.Tests
             var messages = Host.Run(Host.Install);
             Assert.Contains("問題DBデータのコピーに失敗しまた。", messages);
             Assert.False(Directory.Exists(Host.Try + "/data"));
-            Assert.Empty(Host.Column(KyokaDB, "SELECT id FROM questions"));
+            Assert.Empty(Host.Column(Host.KyokaDB, "SELECT id FROM questions"));
             Assert.Null(ClsDB.GetPathName("Sugaku", "question"));
         }
     }
