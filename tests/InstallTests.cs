@@ -1,3 +1,4 @@
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using WindowsFormsApplication1.MyClass;
@@ -69,6 +70,60 @@ namespace AddinInstHSR4.Tests
             Assert.False(Directory.Exists(Host.SysRoot + "/Sugaku/myprint"));
             Assert.True(File.Exists(Host.Try + "/myprint/user01/KeirinkanDB/user01/Sugaku/Sugaku_問題/MyData/0000/200001-1.docx"));
             Assert.Equal("Word 101001-1", File.ReadAllText(Host.Questions + "/1000/101001-1.docx").Trim());
+        }
+
+        [Fact]
+        public void MigrationGoesOnPastFilesItCannotWrite()
+        {
+            Host.Sample("old");
+            // 書き込めないフォルダ（中のサブフォルダは書き込める）: DB/names は CopyDirectoryEX、Sugaku_問題 は CopyDirectory のコピー先
+            string old = "/usr/share/KeirinkanHSR4/Sugaku";
+            Directory.CreateDirectory(old + "/names/images");
+            File.WriteAllText(old + "/names/images/standard.png", "old");
+            File.WriteAllText(old + "/Sugaku_問題/目次.docx", "old");
+            string[] locked = { Host.Data + "/DB/names", Host.Questions };
+            Directory.CreateDirectory(locked[0] + "/images");
+            Directory.CreateDirectory(locked[1] + "/MyData");
+            foreach (string dir in locked)
+            {
+                Chattr("+i", dir);
+            }
+            try
+            {
+                Host.Run(Host.Install);
+            }
+            finally
+            {
+                foreach (string dir in locked)
+                {
+                    Chattr("-i", dir);
+                }
+            }
+            Assert.True(File.Exists(locked[0] + "/images/standard.png"));
+            Assert.True(File.Exists(locked[1] + "/MyData/0000/200001-1.docx"));
+        }
+
+        private static void Chattr(string flag, string file)
+        {
+            Process p = Process.Start(new ProcessStartInfo("chattr", flag + " \"" + file + "\"") { UseShellExecute = false });
+            p.WaitForExit();
+            Assert.Equal(0, p.ExitCode);
+        }
+
+        [Fact]
+        public void MediumWithoutATableInstallsTheOthers()
+        {
+            Host.Sample();
+            Host.Execute(Host.Medium + "/SDF/ALL/Repository.sdf", "DROP TABLE print_list");
+            string status = null;
+            var messages = Host.Run(form =>
+            {
+                Host.Install(form);
+                status = form.Get<System.Windows.Forms.ToolStripStatusLabel>("toolStripStatusLabel1").Text;
+            });
+            Assert.Single(messages);
+            Assert.Equal("インストールが完了しました。", status);
+            Assert.Equal(4, Host.Column(Host.KyokaDB, "SELECT id FROM questions").Count);
         }
 
         [Fact]

@@ -167,7 +167,7 @@ namespace WindowsFormsApplication1
 				if (Directory.Exists(stDestPath) == false)
 				{
 					Directory.CreateDirectory(stDestPath);
-					File.SetAttributes(stDestPath, File.GetAttributes(stSourcePath) ^ FileAttributes.ReadOnly);
+					File.SetAttributes(stDestPath, File.GetAttributes(stSourcePath) & ~FileAttributes.ReadOnly);
 					bOverwrite = true;
 				}
 
@@ -237,7 +237,10 @@ namespace WindowsFormsApplication1
 
 							FileAttributes attr = File.GetAttributes(stFileName);
 							string copyPath = stFileName.Replace(stSourcePath, stDestPath);
-							File.SetAttributes(copyPath, attr & ~FileAttributes.ReadOnly);
+							if (!is_err)
+							{
+								File.SetAttributes(copyPath, attr & ~FileAttributes.ReadOnly);
+							}
 						}
 					}
 				}
@@ -293,7 +296,7 @@ namespace WindowsFormsApplication1
 					Directory.CreateDirectory(stDestPath);
 
 					LogWrite("リードオンリー解除");
-					File.SetAttributes(stDestPath, File.GetAttributes(stSourcePath) ^ FileAttributes.ReadOnly);
+					File.SetAttributes(stDestPath, File.GetAttributes(stSourcePath) & ~FileAttributes.ReadOnly);
 					bOverwrite = true;
 				}
 				int allcnt = Directory.GetFiles(stSourcePath).Length;
@@ -350,7 +353,10 @@ namespace WindowsFormsApplication1
 					ProgressBar();
 					FileAttributes attr = File.GetAttributes(stFileName);
 					string copyPath = stFileName.Replace(stSourcePath, stDestPath);
-					File.SetAttributes(copyPath, attr & ~FileAttributes.ReadOnly);
+					if (!is_err)
+					{
+						File.SetAttributes(copyPath, attr & ~FileAttributes.ReadOnly);
+					}
 				}
 
 				//ディレクトリをコピー（再帰を使用）
@@ -388,8 +394,9 @@ namespace WindowsFormsApplication1
 					Directory.Delete(stDirPath);
 				}
 			}
-			catch
+			catch (Exception e)
 			{
+				LogWrite(e.Message);
 			}
 		}
 
@@ -568,7 +575,7 @@ namespace WindowsFormsApplication1
 
 			FileName = strPath;
 
-			Help.ShowHelp(new Form(), FileName);
+			Help.ShowHelp(this, FileName);
 		}
 
 		public static void AddDirectorySecurity(string szPath, string userName)
@@ -615,6 +622,7 @@ namespace WindowsFormsApplication1
 				if (rKey != null)
 				{
 					strOSname = (string)rKey.GetValue("ProductName", "");
+					rKey.Close();
 					return strOSname;
 				}
 			}
@@ -734,6 +742,7 @@ namespace WindowsFormsApplication1
 					if (rKey != null)
 					{
 						strOSname = (string)rKey.GetValue("Description", "000");
+						rKey.Close();
 					}
 				}
 				catch { }
@@ -744,6 +753,7 @@ namespace WindowsFormsApplication1
 					if (rKey != null)
 					{
 						strOSname = (string)rKey.GetValue("Description", "000");
+						rKey.Close();
 					}
 				}
 				catch { }
@@ -754,6 +764,7 @@ namespace WindowsFormsApplication1
 					if (rKey != null)
 					{
 						strOSname = (string)rKey.GetValue("Description", "000");
+						rKey.Close();
 					}
 				}
 				catch { }
@@ -764,6 +775,7 @@ namespace WindowsFormsApplication1
 					if (rKey != null)
 					{
 						strOSname = (string)rKey.GetValue("Description", "000");
+						rKey.Close();
 					}
 				}
 				catch { }
@@ -887,7 +899,7 @@ namespace WindowsFormsApplication1
 
 					da.Fill(dSet1, "Text");						//コネクションなし
 					dtbl = dSet1.Tables["Text"];						//DataTableにマージ
-					allcnt = dtbl1.Rows.Count;
+					allcnt = (dtbl1 == null) ? 0 : dtbl1.Rows.Count;
 
 					for (int i = 0; i < allcnt; i++)
 					{

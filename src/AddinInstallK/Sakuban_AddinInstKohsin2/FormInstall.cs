@@ -491,6 +491,7 @@ namespace WindowsFormsApplication1
         {
             string strPath4, PInstPath, PInstPath1;
             FileAttributes att;
+            bolInstErr_F = false;
 
             //旧バージョンのデータ取込み
             if (IsExsistOldMydata())
@@ -543,7 +544,7 @@ namespace WindowsFormsApplication1
             ClsDB.DeleteTeikyoMyDB(strConnKyoka, 0);
             DBMargeALL(ClsDB.GetConnectStringTemp(), strConnKyoka);
 
-            toolStripStatusLabel1.Text = "インストールが完了しました。";
+            toolStripStatusLabel1.Text = bolInstErr_F ? "インストール中にエラーが発生しました。" : "インストールが完了しました。";
         }
 
         //===============================================
@@ -687,9 +688,10 @@ namespace WindowsFormsApplication1
                     Application.DoEvents();
                     ProgressBar();
                 }
-                catch
+                catch (Exception ex)
                 {
-                    MessageBox.Show("Wordファイルコピーエラー");
+                    MessageBox.Show("Wordファイルコピーエラー\n" + ex.Message);
+                    bolInstErr_F = true;
                 }
             }
 

@@ -447,7 +447,7 @@ namespace WindowsFormsApplication1.MyClass
                 {
 
                     cnn.Open();
-                    string strSQL = "UPDATE repositories SET installed = 0 Where installed > 1";
+                    string strSQL = "UPDATE repositories SET installed = 0 Where installed = 1";
 
                     SqlCeCommand cmd = new SqlCeCommand(strSQL, cnn);
                     cmd.ExecuteNonQuery();
@@ -3081,7 +3081,7 @@ namespace WindowsFormsApplication1.MyClass
                     }
                 }
             }
-            if (tableA != null && tableA.Rows.Count > 0)
+            if (tableA != null)
             {
                 foreach (DataColumn column in    tableA.Columns)
                 {
@@ -3667,7 +3667,10 @@ namespace WindowsFormsApplication1.MyClass
 
             string toFile = setDrive + @"MNT\CPAD\Repository.sdf";
             string fromFile = sysavelRoot + @"\KeirinkanHSR4\TEMP\Repository.sdf";
-            CopyAFile(toFile, fromFile);
+            if (!CopyAFile(toFile, fromFile))
+            {
+                return;
+            }
 
             gazouDrive = sysavelRoot + @"\KeirinkanHSR4\TEMP\";
 
@@ -3713,7 +3716,10 @@ namespace WindowsFormsApplication1.MyClass
 
             string toFile = setDrive + @"MNT\CPAV\Repository.sdf";
             string fromFile = sysavelRoot + @"\KeirinkanHSR4\TEMP\Repository.sdf";
-            CopyAFile(toFile, fromFile);
+            if (!CopyAFile(toFile, fromFile))
+            {
+                return;
+            }
 
 
             gazouDrive = sysavelRoot + @"\KeirinkanHSR4\TEMP\";
@@ -3764,7 +3770,10 @@ namespace WindowsFormsApplication1.MyClass
                      
             string toFile = setDrive + @"MNT\CPMg\Repository.sdf";
             string fromFile = sysavelRoot + @"\KeirinkanHSR4\TEMP\Repository.sdf";
-            CopyAFile(toFile, fromFile);
+            if (!CopyAFile(toFile, fromFile))
+            {
+                return;
+            }
 
             gazouDrive = sysavelRoot + @"\KeirinkanHSR4\TEMP\";
 
@@ -3803,7 +3812,10 @@ namespace WindowsFormsApplication1.MyClass
 
             string toFile = setDrive + @"MNT\CPMg\Repository.sdf";
             string fromFile = sysavelRoot + @"\KeirinkanHSR4\TEMP\Repository.sdf";
-            CopyAFile(toFile, fromFile);
+            if (!CopyAFile(toFile, fromFile))
+            {
+                return;
+            }
 
             gazouDrive = sysavelRoot + @"\KeirinkanHSR4\TEMP\";
 
@@ -4427,8 +4439,9 @@ namespace WindowsFormsApplication1.MyClass
                         adapterA.Update(ds, "Text");
                         tableA.AcceptChanges();
                     }
-                    catch
+                    catch (Exception erA)
                     {
+                        MessageBox.Show(erA.Message);
                     }
 
                 }
@@ -4485,8 +4498,9 @@ namespace WindowsFormsApplication1.MyClass
                         adapterA.Update(ds, "Text");
                         tableA.AcceptChanges();
                     }
-                    catch
+                    catch (Exception erA)
                     {
+                        MessageBox.Show(erA.Message);
                     }
 
                 }
@@ -5003,9 +5017,9 @@ namespace WindowsFormsApplication1.MyClass
                         tableA.AcceptChanges();
 
                     }
-                    catch
+                    catch (Exception erA)
                     {
-
+                        MessageBox.Show(erA.Message);
                     }
                 }
                 catch (SqlCeException er)
@@ -5143,8 +5157,9 @@ namespace WindowsFormsApplication1.MyClass
                         adapterA.Update(ds, "Text");
                         tableA.AcceptChanges();
                     }
-                    catch
+                    catch (Exception erA)
                     {
+                        MessageBox.Show(erA.Message);
                     }
                 }
                 catch (SqlCeException er)
@@ -5245,7 +5260,7 @@ namespace WindowsFormsApplication1.MyClass
                 if (Directory.Exists(stDestPath) == false)
                 {
                     Directory.CreateDirectory(stDestPath);
-                    System.IO.File.SetAttributes(stDestPath, File.GetAttributes(stSourcePath) ^ System.IO.FileAttributes.ReadOnly);
+                    System.IO.File.SetAttributes(stDestPath, File.GetAttributes(stSourcePath) & ~System.IO.FileAttributes.ReadOnly);
                     bOverwrite = true;
                 }
 
@@ -5276,7 +5291,14 @@ namespace WindowsFormsApplication1.MyClass
 
                         FileAttributes fileAttribute = File.GetAttributes(stFileName);
                         string destName = stFileName.Replace(stSourcePath, stDestPath);
-                        File.SetAttributes(destName, fileAttribute & ~FileAttributes.ReadOnly);
+                        if (blCheck)
+                        {
+                            MessageBox.Show(stFileName + " のコピーに失敗しました。");
+                        }
+                        else
+                        {
+                            File.SetAttributes(destName, fileAttribute & ~FileAttributes.ReadOnly);
+                        }
                     }
                 }
 
@@ -5287,8 +5309,9 @@ namespace WindowsFormsApplication1.MyClass
                     CopyDirectory(stDirPath, stDirPath2, true);
                 }
             }
-            catch (Exception)
+            catch (Exception er)
             {
+                MessageBox.Show(er.Message);
             }
         }
 
@@ -5299,7 +5322,7 @@ namespace WindowsFormsApplication1.MyClass
         /// <param name="strSorce">コピー元</param>
         /// <param name="strDest">コピー先</param> 
         /// <returns></returns>
-        private static void CopyAFile(string strSorce, string strDest)
+        private static bool CopyAFile(string strSorce, string strDest)
         {
             try
             {
@@ -5307,9 +5330,12 @@ namespace WindowsFormsApplication1.MyClass
                 FileAttributes fileAttribute = File.GetAttributes(strSorce);
                 File.SetAttributes(strDest, fileAttribute & ~FileAttributes.ReadOnly);
             }
-            catch
+            catch (Exception er)
             {
+                MessageBox.Show(er.Message);
+                return false;
             }
+            return true;
         }
         /// <summary>
         ///インストールモード時の設定の取り出し

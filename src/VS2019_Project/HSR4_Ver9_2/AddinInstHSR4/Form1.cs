@@ -306,7 +306,10 @@ namespace WindowsFormsApplication1
             //-------------------------------------
             newFPath = kyokaPath2 + @"\print_directory.xml";
             oldPath = ClsDB.GetSysavelRootOld() + "\\KeirinkanHSR4\\" + kyokaid + @"\print_directory.xml";
-            System.IO.File.Copy(oldPath, newFPath, true);
+            if (File.Exists(oldPath))
+            {
+                System.IO.File.Copy(oldPath, newFPath, true);
+            }
 
 
 
@@ -439,6 +442,8 @@ namespace WindowsFormsApplication1
                                 qTitle = qTitle + "-2";
                                 qMaxId++;
                                 qSort++;
+
+                                TemplateNameADD(outConn, qMaxId, qTitle, qPath, qSort, sw);
                             }
                         }
                         else
@@ -597,8 +602,9 @@ namespace WindowsFormsApplication1
                     myDa.Update(myDataSet, "Text");
                     dt.AcceptChanges();
                 }
-                catch
+                catch (Exception se)
                 {
+                    MessageBox.Show(se.Message);
                 }
 
             }
@@ -628,6 +634,11 @@ namespace WindowsFormsApplication1
             if (!Directory.Exists(newfullpath))
             {
                 System.IO.Directory.CreateDirectory(newfullpath);
+            }
+
+            if (!Directory.Exists(oldfullpath))
+            {
+                return;
             }
 
             foreach (string foldelFullpath in Directory.GetFiles(oldfullpath, "*.*"))
@@ -668,8 +679,9 @@ namespace WindowsFormsApplication1
             {
                 CopyDirectory(oldfullpath + "\\", newfullpath + "\\", false);
             }
-            catch
+            catch (Exception ex)
             {
+                MessageBox.Show(ex.Message);
             }
         }
 
@@ -801,8 +813,9 @@ namespace WindowsFormsApplication1
                     myDa.Update(myDataSet, "Text");
                     dt.AcceptChanges();
                 }
-                catch
+                catch (Exception se)
                 {
+                    MessageBox.Show(se.Message);
                 }
 
             }
@@ -874,8 +887,9 @@ namespace WindowsFormsApplication1
                     statusStrip1.Refresh();
                     dt.AcceptChanges();
                 }
-                catch
+                catch (Exception se)
                 {
+                    LogWrite(se.Message);
                 }
 
             }
@@ -1025,8 +1039,9 @@ namespace WindowsFormsApplication1
                     myDa.Update(myDataSet, "Text");
                     dt.AcceptChanges();
                 }
-                catch
+                catch (Exception se)
                 {
+                    MessageBox.Show(se.Message);
                 }
 
             }
@@ -1100,8 +1115,9 @@ namespace WindowsFormsApplication1
                     myDa.Update(myDataSet, "Text");
                     dt.AcceptChanges();
                 }
-                catch
+                catch (Exception se)
                 {
+                    MessageBox.Show(se.Message);
                 }
 
             }
