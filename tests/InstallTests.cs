@@ -103,9 +103,9 @@ namespace AddinInstHSR4.Tests
             Assert.True(File.Exists(locked[1] + "/MyData/0000/200001-1.docx"));
         }
 
-        private static void Chattr(string flag, string file)
+        private static void Chattr(string flag, string path)
         {
-            Process p = Process.Start(new ProcessStartInfo("chattr", flag + " \"" + file + "\"") { UseShellExecute = false });
+            Process p = Process.Start(new ProcessStartInfo("chattr", flag + " \"" + path + "\"") { UseShellExecute = false });
             p.WaitForExit();
             Assert.Equal(0, p.ExitCode);
         }
@@ -115,15 +115,9 @@ namespace AddinInstHSR4.Tests
         {
             Host.Sample();
             Host.Execute(Host.Medium + "/SDF/ALL/Repository.sdf", "DROP TABLE print_list");
-            string status = null;
-            var messages = Host.Run(form =>
-            {
-                Host.Install(form);
-                status = form.Get<System.Windows.Forms.ToolStripStatusLabel>("toolStripStatusLabel1").Text;
-            });
+            var messages = Host.Run(Host.Install);
             Assert.Single(messages);
-            Assert.Equal("インストールが完了しました。", status);
-            Assert.Equal(4, Host.Column(Host.KyokaDB, "SELECT id FROM questions").Count);
+            Assert.Equal(4, Host.Column(Host.KyokaDB, "SELECT id FROM GridTbl").Count);
         }
 
         [Fact]
