@@ -31,7 +31,12 @@ namespace AddinInstHSR4.Tests
         internal static void Sample(string mode = "")
         {
             string script = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs/sample.sh");
-            Process p = Process.Start(new ProcessStartInfo("bash", "\"" + script + "\" " + Try + " " + mode) { UseShellExecute = false });
+            Command("bash", "\"" + script + "\" " + Try + " " + mode);
+        }
+
+        internal static void Command(string fileName, string arguments)
+        {
+            Process p = Process.Start(new ProcessStartInfo(fileName, arguments) { UseShellExecute = false });
             p.WaitForExit();
             Assert.Equal(0, p.ExitCode);
         }

@@ -1,4 +1,3 @@
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using WindowsFormsApplication1.MyClass;
@@ -86,7 +85,7 @@ namespace AddinInstHSR4.Tests
             Directory.CreateDirectory(locked[1] + "/MyData");
             foreach (string dir in locked)
             {
-                Chattr("+i", dir);
+                Host.Command("chattr", "+i \"" + dir + "\"");
             }
             try
             {
@@ -96,18 +95,11 @@ namespace AddinInstHSR4.Tests
             {
                 foreach (string dir in locked)
                 {
-                    Chattr("-i", dir);
+                    Host.Command("chattr", "-i \"" + dir + "\"");
                 }
             }
             Assert.True(File.Exists(locked[0] + "/images/standard.png"));
             Assert.True(File.Exists(locked[1] + "/MyData/0000/200001-1.docx"));
-        }
-
-        private static void Chattr(string flag, string path)
-        {
-            Process p = Process.Start(new ProcessStartInfo("chattr", flag + " \"" + path + "\"") { UseShellExecute = false });
-            p.WaitForExit();
-            Assert.Equal(0, p.ExitCode);
         }
 
         [Fact]
