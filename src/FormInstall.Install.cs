@@ -54,10 +54,10 @@ namespace WindowsFormsApplication1
             string NewPath;
             string OldPath;
 
-            string RokkiPath = textBoxMyPrint.Text + "\\KeirinkanDB\\"+ User_ID + "\\" + strKyoka;
-            if (!Directory.Exists(RokkiPath))
+            string MyPrintKyokaPath = textBoxMyPrint.Text + "\\KeirinkanDB\\"+ User_ID + "\\" + strKyoka;
+            if (!Directory.Exists(MyPrintKyokaPath))
             {
-                Directory.CreateDirectory(RokkiPath);
+                Directory.CreateDirectory(MyPrintKyokaPath);
             }
 
             string OldQFolder = ClsDB.GetPathNameOld(strKyoka, "question");
@@ -67,7 +67,7 @@ namespace WindowsFormsApplication1
             //
             // プリントコピー
             //
-            NewPath = RokkiPath + "\\" + strKyoka + "_プリント"; 
+            NewPath = MyPrintKyokaPath + "\\" + strKyoka + "_プリント"; 
             OldPath = OldPFolder;
             fileList.Clear();
             FileCount = 0;
@@ -75,7 +75,7 @@ namespace WindowsFormsApplication1
             //
             // マイプリントコピー
             //
-            NewPath = RokkiPath + "\\" + strKyoka + "_マイプリント"; 
+            NewPath = MyPrintKyokaPath + "\\" + strKyoka + "_マイプリント"; 
             OldPath = OldMPFolder;
             fileList.Clear();
             FileCount = 0;
@@ -83,7 +83,7 @@ namespace WindowsFormsApplication1
             //
             // 問題MyData
             //
-            NewPath = RokkiPath + "\\" + strKyoka + "_問題\\MyData";
+            NewPath = MyPrintKyokaPath + "\\" + strKyoka + "_問題\\MyData";
             OldPath = OldQFolder+"\\MyData";
             fileList.Clear();
             FileCount = 0;
@@ -126,7 +126,7 @@ namespace WindowsFormsApplication1
             //-----------------------------------------------------
             //　公開用データフォルダの作成
             //-----------------------------------------------------
-            string HKGKeyjpun = ClsDB.GetSysavelRoot() + "\\KeirinkanHSR4\\" + strKyoka;
+            string strKoukaiPath = ClsDB.GetSysavelRoot() + "\\KeirinkanHSR4\\" + strKyoka;
             //---------------------------
             // それ以外のフォルダ
             //---------------------------
@@ -137,19 +137,19 @@ namespace WindowsFormsApplication1
             strExcept = "myprint"; fileList.Add(strExcept);
             strExcept = "myquestion"; fileList.Add(strExcept);
             FileCount = 0;
-            this.CopyDirectoryEX(strOldData, HKGKeyjpun, true, fileList);
+            this.CopyDirectoryEX(strOldData, strKoukaiPath, true, fileList);
 
             //
             // DB取込処理実行 公開用データから公開用のDBへ
             //
-            string HKGKeyConnect = "Data Source=" + HKGKeyjpun + "\\Repository.sdf;Password=;Persist Security Info=False";
+            string strConnKoukai = "Data Source=" + strKoukaiPath + "\\Repository.sdf;Password=;Persist Security Info=False";
 
-            ClsDB.DeleteTeikyoMyDB(HKGKeyConnect, 1);
+            ClsDB.DeleteTeikyoMyDB(strConnKoukai, 1);
 
             //---------------------------
             //Currentフォルダの作成
             //---------------------------
-            string strPath6 = HKGKeyjpun + "\\Current";
+            string strPath6 = strKoukaiPath + "\\Current";
             if (!Directory.Exists(strPath6))
             {
                 Directory.CreateDirectory(strPath6);
@@ -158,13 +158,13 @@ namespace WindowsFormsApplication1
             // DBファイルのコピー
             //---------------------------
             NewPath = strPath6 + "\\Repository.sdf";
-            OldPath = HKGKeyjpun + "\\Repository.sdf";
+            OldPath = strKoukaiPath + "\\Repository.sdf";
             File.Copy(OldPath, NewPath, true);
 
             //---------------------------
             //allフォルダの作成
             //---------------------------
-            string strPath7 = HKGKeyjpun + "\\SDF\\ALL";
+            string strPath7 = strKoukaiPath + "\\SDF\\ALL";
             if (!Directory.Exists(strPath7))
             {
                 Directory.CreateDirectory(strPath7);
@@ -173,7 +173,7 @@ namespace WindowsFormsApplication1
             // DBファイルのコピー
             //---------------------------
             NewPath = strPath7 + "\\Repository.sdf";
-            OldPath = HKGKeyjpun + "\\Repository.sdf";
+            OldPath = strKoukaiPath + "\\Repository.sdf";
             File.Copy(OldPath, NewPath, true);
 
 
@@ -616,35 +616,35 @@ namespace WindowsFormsApplication1
                     if (File.Exists(fold4))
                     {
                         //zipファイルが見つかった場合処理する
-                        string ncrFo = WordFolders[SaveFolder];
-                        string ncrPr = ncrFo.Substring(0, ncrFo.LastIndexOf("\\"));
-                        string ncrZi = ncrFo + ".zip";
-                        if (!Directory.Exists(ncrPr))
+                        string WordFolder = WordFolders[SaveFolder];
+                        string WordFolderParent = WordFolder.Substring(0, WordFolder.LastIndexOf("\\"));
+                        string WordZip = WordFolder + ".zip";
+                        if (!Directory.Exists(WordFolderParent))
                         {
-                            Directory.CreateDirectory(ncrPr);
+                            Directory.CreateDirectory(WordFolderParent);
                         }
 
-                        if (!File.Exists(ncrZi))
+                        if (!File.Exists(WordZip))
                         {
                             //保管場所にZipファイルがなければコピーしておく。
-                            File.Copy(fold4, ncrZi, true);
+                            File.Copy(fold4, WordZip, true);
                         }
 
                         if (bolHaihu && sw == 2)
                         {
                             //解凍ファイルフォルダが指定保管場所にない場合（配付無し、更新有り）
-                            if (!bolZip && zipList.IndexOf(ncrZi) == -1)
+                            if (!bolZip && zipList.IndexOf(WordZip) == -1)
                             {
                                 i = i + 1;
                                 //マクロ付きzipファイルが無かったのでリストに登録
-                                zipList.Add(ncrZi);
+                                zipList.Add(WordZip);
                                 bolZip = true;
                             }
                         }
                         else if (sw == 1)
                         {
                             //配付、更新有り 解凍して保管場所にコピー
-                            this.ZipDataFile(ncrZi, strID);
+                            this.ZipDataFile(WordZip, strID);
                         }
                     }
                     else

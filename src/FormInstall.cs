@@ -641,11 +641,11 @@ namespace WindowsFormsApplication1
                 return;
             }
 
-            foreach (string foldelFullpath in Directory.GetFiles(oldfullpath, "*.*"))
+            foreach (string fileFullpath in Directory.GetFiles(oldfullpath, "*.*"))
             {
-                string folderName = System.IO.Path.GetFileName(foldelFullpath);
-                string pfullpath = oldfullpath + "\\" + folderName;
-                string nfullpath = newfullpath + "\\" + folderName;
+                string fileName = System.IO.Path.GetFileName(fileFullpath);
+                string pfullpath = oldfullpath + "\\" + fileName;
+                string nfullpath = newfullpath + "\\" + fileName;
                 try
                 {
                     System.IO.File.Copy(pfullpath, nfullpath, false);
@@ -732,11 +732,11 @@ namespace WindowsFormsApplication1
             }
 
 
-            foreach (string FoldelFullpath in Directory.GetFiles(oldfullpath, monID + "*.*"))
+            foreach (string fileFullpath in Directory.GetFiles(oldfullpath, monID + "*.*"))
             {
-                string folderName = System.IO.Path.GetFileName(FoldelFullpath);
-                string pfullpath = oldfullpath + "\\" + folderName;
-                string nfullpath = newfullpath + "\\" + folderName;
+                string fileName = System.IO.Path.GetFileName(fileFullpath);
+                string pfullpath = oldfullpath + "\\" + fileName;
+                string nfullpath = newfullpath + "\\" + fileName;
                 try
                 {
                     System.IO.File.Copy(pfullpath, nfullpath, false);

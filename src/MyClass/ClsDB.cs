@@ -3658,37 +3658,36 @@ namespace WindowsFormsApplication1.MyClass
         /// <returns>なし</returns>
         public static void CopyCPAD(string strKyokaFolder, string rootPath, string kyokaID)
         {
-            string setDrive = rootPath;
-            string gazouDrive = setDrive + @"MNT\CPAD\";
-            string mntPath = gazouDrive + @"49000";
+            string dbPath = rootPath + @"MNT\CPAD\";
+            string mntPath = dbPath + @"49000";
             string localPath = strKyokaFolder + "\\" + kyokaID + @"_問題" + "\\49000";
 
             string sysavelRoot = GetSysavelRoot();
 
-            string toFile = setDrive + @"MNT\CPAD\Repository.sdf";
-            string fromFile = sysavelRoot + @"\KeirinkanHSR4\TEMP\Repository.sdf";
-            if (!CopyAFile(toFile, fromFile))
+            string fromFile = rootPath + @"MNT\CPAD\Repository.sdf";
+            string toFile = sysavelRoot + @"\KeirinkanHSR4\TEMP\Repository.sdf";
+            if (!CopyAFile(fromFile, toFile))
             {
                 return;
             }
 
-            gazouDrive = sysavelRoot + @"\KeirinkanHSR4\TEMP\";
+            dbPath = sysavelRoot + @"\KeirinkanHSR4\TEMP\";
 
             if (!IsBadData(kyokaID, "CPAD", 149001, 149225))
             {
                 //インストールされていない場合は、移転する
-                DataTable dtbl = GetMondaiTableMnt(gazouDrive);
+                DataTable dtbl = GetMondaiTableMnt(dbPath);
                 if (dtbl != null)
                 {
                     AddInstallMondai2(kyokaID, dtbl);
                 }
 
-                DataTable dtblp = GetPropertyTableMnt(gazouDrive);
+                DataTable dtblp = GetPropertyTableMnt(dbPath);
                 if (dtblp != null)
                 {
                     AddInstallPropaty2(kyokaID, dtblp);
                 }
-                DataTable dtblg = GetGridTableMnt(gazouDrive);
+                DataTable dtblg = GetGridTableMnt(dbPath);
                 if (dtblg != null)
                 {
                     AddInstallGrid2(kyokaID, dtblg);
@@ -3707,27 +3706,26 @@ namespace WindowsFormsApplication1.MyClass
         /// <returns>なし</returns>
         public static void CopyCPAV(string strKyokaFolder, string rootPath, string kyokaID)
         {
-            string setDrive = rootPath;
-            string gazouDrive = setDrive + @"MNT\CPAV\";
-            string mntPath = gazouDrive + @"21000";
+            string dbPath = rootPath + @"MNT\CPAV\";
+            string mntPath = dbPath + @"21000";
             string localPath = strKyokaFolder + "\\" + kyokaID + @"_問題" + "\\21000";
 
             string sysavelRoot = GetSysavelRoot();
 
-            string toFile = setDrive + @"MNT\CPAV\Repository.sdf";
-            string fromFile = sysavelRoot + @"\KeirinkanHSR4\TEMP\Repository.sdf";
-            if (!CopyAFile(toFile, fromFile))
+            string fromFile = rootPath + @"MNT\CPAV\Repository.sdf";
+            string toFile = sysavelRoot + @"\KeirinkanHSR4\TEMP\Repository.sdf";
+            if (!CopyAFile(fromFile, toFile))
             {
                 return;
             }
 
 
-            gazouDrive = sysavelRoot + @"\KeirinkanHSR4\TEMP\";
+            dbPath = sysavelRoot + @"\KeirinkanHSR4\TEMP\";
 
             if (IsBadData(kyokaID, "CPAV", 121100, 121200))
             {
                 //問題は削除が必要
-                DataTable dtbl = GetMondaiTableMnt(gazouDrive);
+                DataTable dtbl = GetMondaiTableMnt(dbPath);
                 if (dtbl != null)
                 {
                     //Delete
@@ -3736,12 +3734,12 @@ namespace WindowsFormsApplication1.MyClass
                     AddInstallMondai2(kyokaID, dtbl);
                 }
 
-                DataTable dtblp = GetPropertyTableMnt(gazouDrive);
+                DataTable dtblp = GetPropertyTableMnt(dbPath);
                 if (dtblp != null)
                 {
                     AddInstallPropaty2(kyokaID, dtblp);
                 }
-                DataTable dtblg = GetGridTableMnt(gazouDrive);
+                DataTable dtblg = GetGridTableMnt(dbPath);
                 if (dtblg != null)
                 {
                     AddInstallGrid2(kyokaID, dtblg);
@@ -3761,25 +3759,24 @@ namespace WindowsFormsApplication1.MyClass
         public static void CopyCPMg51000(string strKyokaFolder, string rootPath, string kyokaID)
         {
 
-            string setDrive = rootPath;
-            string gazouDrive = setDrive + @"MNT\CPMg\";
-            string mntPath = gazouDrive + @"51000";
+            string dbPath = rootPath + @"MNT\CPMg\";
+            string mntPath = dbPath + @"51000";
             string localPath = strKyokaFolder + "\\" + kyokaID + @"_問題" + "\\51000";
 
             string sysavelRoot = GetSysavelRoot();
                      
-            string toFile = setDrive + @"MNT\CPMg\Repository.sdf";
-            string fromFile = sysavelRoot + @"\KeirinkanHSR4\TEMP\Repository.sdf";
-            if (!CopyAFile(toFile, fromFile))
+            string fromFile = rootPath + @"MNT\CPMg\Repository.sdf";
+            string toFile = sysavelRoot + @"\KeirinkanHSR4\TEMP\Repository.sdf";
+            if (!CopyAFile(fromFile, toFile))
             {
                 return;
             }
 
-            gazouDrive = sysavelRoot + @"\KeirinkanHSR4\TEMP\";
+            dbPath = sysavelRoot + @"\KeirinkanHSR4\TEMP\";
 
 
             //問題は削除が必要
-            DataTable dtbl = GetMondaiTableMnt2(gazouDrive, 151001, 151088);
+            DataTable dtbl = GetMondaiTableMnt2(dbPath, 151001, 151088);
             if (dtbl != null)
             {
                 //削除
@@ -3788,12 +3785,12 @@ namespace WindowsFormsApplication1.MyClass
                 AddInstallMondai2(kyokaID, dtbl);
             }
 
-            DataTable dtblp = GetPropertyTableMnt2(gazouDrive, 151001, 151088);
+            DataTable dtblp = GetPropertyTableMnt2(dbPath, 151001, 151088);
             if (dtblp != null)
             {
                 AddInstallPropaty2(kyokaID, dtblp);
             }
-            DataTable dtblg = GetGridTableMnt2(gazouDrive, 151001, 151088);
+            DataTable dtblg = GetGridTableMnt2(dbPath, 151001, 151088);
             if (dtblg != null)
             {
                 AddInstallGrid2(kyokaID, dtblg);
@@ -3803,25 +3800,24 @@ namespace WindowsFormsApplication1.MyClass
         public static void CopyCPMg19000(string strKyokaFolder, string rootPath, string kyokaID)
         {
 
-            string setDrive = rootPath;
-            string gazouDrive = setDrive + @"MNT\CPMg\";
-            string mntPath = gazouDrive + @"19000";
+            string dbPath = rootPath + @"MNT\CPMg\";
+            string mntPath = dbPath + @"19000";
             string localPath = strKyokaFolder + "\\" + kyokaID + @"_問題" + "\\19000";
 
             string sysavelRoot = GetSysavelRoot();
 
-            string toFile = setDrive + @"MNT\CPMg\Repository.sdf";
-            string fromFile = sysavelRoot + @"\KeirinkanHSR4\TEMP\Repository.sdf";
-            if (!CopyAFile(toFile, fromFile))
+            string fromFile = rootPath + @"MNT\CPMg\Repository.sdf";
+            string toFile = sysavelRoot + @"\KeirinkanHSR4\TEMP\Repository.sdf";
+            if (!CopyAFile(fromFile, toFile))
             {
                 return;
             }
 
-            gazouDrive = sysavelRoot + @"\KeirinkanHSR4\TEMP\";
+            dbPath = sysavelRoot + @"\KeirinkanHSR4\TEMP\";
 
 
             //問題は削除が必要
-            DataTable dtbl = GetMondaiTableMnt2(gazouDrive, 119001,119224);
+            DataTable dtbl = GetMondaiTableMnt2(dbPath, 119001,119224);
             if (dtbl != null)
             {
                 //削除
@@ -3830,12 +3826,12 @@ namespace WindowsFormsApplication1.MyClass
                 AddInstallMondai2(kyokaID, dtbl);
             }
 
-            DataTable dtblp = GetPropertyTableMnt2(gazouDrive, 119001, 119224);
+            DataTable dtblp = GetPropertyTableMnt2(dbPath, 119001, 119224);
             if (dtblp != null)
             {
                 AddInstallPropaty2(kyokaID, dtblp);
             }
-            DataTable dtblg = GetGridTableMnt2(gazouDrive, 119001, 119224);
+            DataTable dtblg = GetGridTableMnt2(dbPath, 119001, 119224);
             if (dtblg != null)
             {
                 AddInstallGrid2(kyokaID, dtblg);
