@@ -46,7 +46,7 @@ namespace WindowsFormsApplication1
 						//ファイルのサイズを取得
 						FileInfo _FileInfo = new FileInfo(zipfilename);
 						long file_size = _FileInfo.Length;
-						long file_size2 = (long)(file_size / (long)(1024 * 1024));
+						long file_size2 = file_size / (1024 * 1024);
 
 						INSTEND++;
 						toolStripStatusLabel1.Text = "提供問題データ " + FolderName + "([" + INSTEND.ToString() + "/" + CNT.ToString() + "] " + file_size2.ToString("N") + "MB)" + "を解凍中です。";
@@ -56,7 +56,7 @@ namespace WindowsFormsApplication1
 						{
 							PDCNT = 100;
 						}
-						toolStripProgressBar1.Value = (int)PDCNT;
+						toolStripProgressBar1.Value = PDCNT;
 						Activate();
 						this.Refresh();
 						Application.DoEvents();
@@ -89,7 +89,7 @@ namespace WindowsFormsApplication1
 				//ファイルのサイズを取得
 				FileInfo _FileInfo = new FileInfo(zipfilename);
 				long file_size = _FileInfo.Length;
-				long file_size2 = (long)(file_size / (long)(1024 * 1024));
+				long file_size2 = file_size / (1024 * 1024);
 
 				toolStripStatusLabel1.Text = "提供プリントデータ(" + file_size2.ToString("N") + "MB)" + "を解凍中です。";
 				toolStripProgressBar1.Value = 70;
@@ -195,7 +195,7 @@ namespace WindowsFormsApplication1
 									is_err = false;
 									FileInfo _FileInfo = new FileInfo(stFileName);
 									long file_size = _FileInfo.Length;
-									long file_size2 = (long)(file_size / ((long)1024 * 1024));
+									long file_size2 = file_size / (1024 * 1024);
 									if (file_size > 50 * 1024 * 1024)
 									{
 										labelMess.Text = stFileName + "(" + file_size2.ToString("N") + "MB)" + "をコピー中です。";
