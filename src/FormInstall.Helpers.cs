@@ -27,20 +27,19 @@ namespace WindowsFormsApplication1
 		/// <param name="zipPath"></param>
 		private void ZipData(string zipPath)
 		{
-			string newPath = zipPath;
-			int CNT = Directory.GetFiles(newPath).Length;
+			int CNT = Directory.GetFiles(zipPath).Length;
 			int INSTEND = 0;
 			int PDCNT = 0;
 
 			//問題、画像データ解凍
-			string FolderName = newPath.Substring(newPath.LastIndexOf("\\") + 1);
+			string FolderName = zipPath.Substring(zipPath.LastIndexOf("\\") + 1);
 
 			string zipfilename = "";
-			foreach (string newPath2 in Directory.GetFiles(newPath))
+			foreach (string filePath in Directory.GetFiles(zipPath))
 			{
-				if (Path.GetExtension(newPath2) == ".zip")
+				if (Path.GetExtension(filePath) == ".zip")
 				{
-					zipfilename = newPath2;
+					zipfilename = filePath;
 					if (File.Exists(zipfilename))
 					{
 						//ファイルのサイズを取得
@@ -69,7 +68,7 @@ namespace WindowsFormsApplication1
 								//イベントハンドラ作成
 								zip.ExtractProgress += new EventHandler<ExtractProgressEventArgs>(zip_ExtractProgress1);
 								//解凍実行
-								zip.ExtractAll(newPath, ExtractExistingFileAction.OverwriteSilently);
+								zip.ExtractAll(zipPath, ExtractExistingFileAction.OverwriteSilently);
 							}
 						}
 						catch (Exception ex)
@@ -417,8 +416,7 @@ namespace WindowsFormsApplication1
 
 		private void LogWrite(string strLine)
 		{
-			string localroot = SysRoot;
-			string logfile = localroot + "\\InstallLOg.txt";
+			string logfile = SysRoot + "\\InstallLOg.txt";
 
 			StreamWriter sw = new StreamWriter(logfile, true, System.Text.Encoding.GetEncoding("shift_jis"));
 			sw.WriteLine(strLine);
@@ -563,19 +561,13 @@ namespace WindowsFormsApplication1
 		private void buttonFontInst_Click(object sender, EventArgs e)
 		{
 
-			string Tmp = System.Guid.NewGuid().ToString();
-
 			// 32ビットならProgram Files
 			// 64ビットならProgram Files (x86)
 			var rootPath = Environment.GetFolderPath(System.Environment.SpecialFolder.ProgramFiles);
 
 			string strPath = rootPath + @"\\株式会社 新興出版社啓林館\SysavelDBSetupHS\FontInstall.chm";
 
-			string FileName;
-
-			FileName = strPath;
-
-			Help.ShowHelp(this, FileName);
+			Help.ShowHelp(this, strPath);
 		}
 
 		public static void AddDirectorySecurity(string szPath, string userName)
@@ -961,8 +953,6 @@ namespace WindowsFormsApplication1
 		{
 			bool Ret = false;
 
-			string KyokaCD = KyokaID;
-
 			string strRoot = "";
 			string strPath = "";
 			string strFileName = "";
@@ -971,11 +961,11 @@ namespace WindowsFormsApplication1
 			string strFileName2 = "";
 
 			strRoot = ClsDB.GetSysavelRootOld();
-			strPath = strRoot + "\\KeirinkanHSR4\\" + KyokaCD;
+			strPath = strRoot + "\\KeirinkanHSR4\\" + KyokaID;
 			strFileName = strPath + "\\Repository.sdf";
 
 			strRoot2 = ClsDB.GetSysavelRoot();
-			strPath2 = strRoot2 + "\\KeirinkanHSR4\\" + KyokaCD;
+			strPath2 = strRoot2 + "\\KeirinkanHSR4\\" + KyokaID;
 			strFileName2 = strPath2 + "\\Repository.sdf";
 
 			if (System.IO.File.Exists(strFileName))	// 旧フォルダにRepository.sdfがあるかどうかを調べる

@@ -594,9 +594,6 @@ namespace WindowsFormsApplication1
                     }
                     //--------------------------------------------------------
 
-                    string strVer = InstWordVer;
-                    strVer = strVer.Replace(" ", "");
-
                     string fold2, fold3, fold4;
 
                     fold2 = RootPath + "SysavelHSR4\\" + KyokaID + "\\" + KyokaID + "_問題";
@@ -649,13 +646,11 @@ namespace WindowsFormsApplication1
                     }
                     else
                     {
-                        string fold5a = RootPath + "SysavelHSR4\\" + KyokaID + "\\" + KyokaID + "_問題";
-
                         //---------------------------------------------------------------
                         // 指定書庫フォルダをワイルドカードチェックしてファイルをコピー
                         // 新規の場合は親フォルダを作成後、ファイルコピー。
                         //---------------------------------------------------------------
-                        string oldfolder = fold5a + "\\" + SaveFolder;   //保管フォルダ
+                        string oldfolder = fold2 + "\\" + SaveFolder;   //保管フォルダ
                         //Wordファイルを指定フォルダにコピー
                         string[] fileFolder = Directory.GetFiles(oldfolder + "\\", strID + "-*");
                         foreach (string file_i in fileFolder)
@@ -764,8 +759,7 @@ namespace WindowsFormsApplication1
         //========================================================
         private void ZipCopyAFile(string strFilezip, string strBaseFolder)
         {
-            string strTba = textBoxData.Text;
-            string strPath11 = strTba + "\\KeirinkanDB\\SysavelHSR4\\" + KyokaID;
+            string strPath11 = textBoxData.Text + "\\KeirinkanDB\\SysavelHSR4\\" + KyokaID;
 
             string strPath12 = strPath11 + "\\" + KyokaID + "_問題";
 

@@ -145,8 +145,7 @@ namespace WindowsFormsApplication1
                 string code = dsKyoka.Rows[i]["code"].ToString();
                 string title = dsKyoka.Rows[i]["title"].ToString();
                 string kyokaPath = SysRoot + "\\" + code;
-                string keRoot = ClsDB.GetSysavelRootOld();
-                string kyokaPath2 = keRoot + "\\KeirinkanHSR4\\" + code;
+                string kyokaPath2 = ClsDB.GetSysavelRootOld() + "\\KeirinkanHSR4\\" + code;
                 string kConn = kyokaPath2 + @"\Repository.sdf";
 
                 if (File.Exists(kConn))
@@ -211,8 +210,6 @@ namespace WindowsFormsApplication1
             string user_id = User_ID;
             string kyokaPath = SysRoot + "\\" + kyokaid + "\\" + user_id;
             string kyokaPath2 = SysRoot + "\\" + kyokaid;
-
-            string strConn = ClsDB.GetSysavelRoot();
 
             //---------------------------------------
             //old data 
@@ -322,8 +319,7 @@ namespace WindowsFormsApplication1
 
             DataTable pdtbl7 = ClsDB.GetMondaiMydata(oldConn, 0);
             newTekyoDataPath = textBoxData.Text + @"\KeirinkanDB\SysavelHSR4\" + kyokaid + "\\" + kyokaid + "_問題";
-            string kyokaPath21 = ClsDB.GetSysavelRootOld();
-            string oldPath1 = kyokaPath21 + "\\KeirinkanHSR4\\" + kyokaid;
+            string oldPath1 = ClsDB.GetSysavelRootOld() + "\\KeirinkanHSR4\\" + kyokaid;
 
             CopyTemplateName(kyokaid, oldPath1, oldConn, newConn1, 1); //templates
             CopyTemplateName(kyokaid, oldPath1, oldConn, newConn1, 2); //names
@@ -662,22 +658,19 @@ namespace WindowsFormsApplication1
         /// <param name="newPath"></param>
         private void OldTkWordCopy(string oldPath, string newPath)
         {
-            string oldfullpath = oldPath;
-            string newfullpath = newPath;
-
             if (!Directory.Exists(oldPath))
             {
                 return;
             }
 
-            if (!Directory.Exists(newfullpath))
+            if (!Directory.Exists(newPath))
             {
-                System.IO.Directory.CreateDirectory(newfullpath);
+                System.IO.Directory.CreateDirectory(newPath);
             }
 
             try
             {
-                CopyDirectory(oldfullpath + "\\", newfullpath + "\\", false);
+                CopyDirectory(oldPath + "\\", newPath + "\\", false);
             }
             catch (Exception ex)
             {
